@@ -166,6 +166,15 @@ namespace AppLint01
 
         internal Microsoft.Office.Tools.Ribbon.RibbonTab AppLint;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup gpAppLint;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton claimLintButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton applicationButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton supportButton1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonSentenceLength;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonFmt40x50;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonFmt36x29;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonErase;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonVersion;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton buttonCloud;
     }
 
     [System.Diagnostics.DebuggerNonUserCode]

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Office.Interop.Word;
 using Microsoft.VisualBasic;
-using LibNMeCab;
 using System.Windows.Forms;
 using System.Linq;
 
