@@ -142,10 +142,10 @@ namespace AppLintHost
         readonly double seconds;
         public readonly List<string> Messages = new List<string>();
 
-        public DialogWatcher(TextWriter output)
+        public DialogWatcher(TextWriter output, double? closeAfterSeconds = null)
         {
             this.output = output;
-            seconds = double.TryParse(Environment.GetEnvironmentVariable("APPLINT_DIALOG_SECONDS"), NumberStyles.Float, CultureInfo.InvariantCulture, out double s) ? s : 1;
+            seconds = closeAfterSeconds ?? (double.TryParse(Environment.GetEnvironmentVariable("APPLINT_DIALOG_SECONDS"), NumberStyles.Float, CultureInfo.InvariantCulture, out double s) ? s : 1);
             timer.Tick += (sender, e) => Watch();
             timer.Start();
         }
