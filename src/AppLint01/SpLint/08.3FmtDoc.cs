@@ -367,8 +367,10 @@ namespace AppLint01.SpLint
 
             foreach (Paragraph paragraph in m_rangeAll.Paragraphs)
             {
+                // The first-line indent is turned into spaces before 行設定 clears it.
+                インデント設定(paragraph);
                 // A paragraph holding an equation, table or inline shape keeps its font and line
-                // format. Only its first-line indent is handled below.
+                // format. Only its first-line indent is handled above.
                 if (paragraph.Range.OMaths.Count == 0)
                 {
                     if (paragraph.Range.Tables.Count == 0)
@@ -390,7 +392,6 @@ namespace AppLint01.SpLint
                         }
                     }
                 }
-                インデント設定(paragraph);
                 iPara++;
                 // Cancellation is checked once per paragraph, after that paragraph is fully
                 // processed.
