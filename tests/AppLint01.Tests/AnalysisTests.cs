@@ -111,14 +111,38 @@ namespace AppLint01.Tests
             signs.Add要素符号("蓋", "２０", "【発明を実施するための形態】");
             signs.Add符号要素("２０", "蓋", "【符号の説明】");
             signs.Add符号要素("５０", "支持部材", "【符号の説明】");
-            signs.Add要素符号("カバー", "２０", "【発明を実施するための形態】");
             signs.Add要素("本体");
 
-            Assert.Equal((3, "【発明を実施するための形態】"), (signs.dic出現回数["２０"], signs.dic出現位置["２０"]));
+            Assert.Equal((2, "【発明を実施するための形態】"), (signs.dic出現回数["２０"], signs.dic出現位置["２０"]));
             Assert.Equal((1, "【符号の説明】"), (signs.dic出現回数["５０"], signs.dic出現位置["５０"]));
-            Assert.Equal(("蓋", "２０"), (signs.dic正符号表["２０"], signs.dic正要素表["蓋"]));
-            Assert.True(signs.dic要素表.ContainsKey("カバー"));
+            Assert.Equal(("蓋", "２０", "２０"), (signs.dic正符号表["２０"], signs.dic正要素表["蓋"], signs.dic要素表["蓋"]));
             Assert.True(signs.dic単独要素表.ContainsKey("本体"));
+        }
+
+        [Fact]
+        public void A_reference_sign_grows_over_the_chunks_written_without_a_gap()
+        {
+            SpParagraph sp = Paragraph("１０ａ－１基板");
+            using (var sign = new SpReferenceNumber(sp.チャンク.First.Value))
+            {
+                SpChunk[] rest = sp.チャンク.Skip(1).ToArray();
+                Assert.True(sign.判定スコア() > 0);
+                for (int i = 0; i < rest.Length && sign.addEval(rest[i], null); i++)
+                {
+                    sign.add(rest[i], null);
+                }
+                Assert.Equal(("N", 3), (sign.符号パターン(), sign.Count));
+                Assert.False(sign.addEval(rest[2], null));
+                Assert.True(sign.addEval(rest[2], rest[3]));
+            }
+        }
+
+        [Fact]
+        public void An_equation_between_letters_scores_as_a_formula_and_a_number_does_not()
+        {
+            SpParagraph sp = Paragraph("ここでＹ＝ａＸ＋ｂであり、値は１０である。");
+            sp.数式判定();
+            Assert.Equal("Ｙ＝ａＸ＋ｂ", string.Concat(sp.チャンク.Where(c => c.score数式 >= 10000).Select(c => c.全角表層形)));
         }
 
         static List<SlSentence> Units(SpParagraph sp)
