@@ -525,6 +525,8 @@ namespace Microsoft.Office.Interop.Word
             for (int i = Start; i < Math.Min(End, doc.text.Length); i++)
             {
                 if (doc.text[i] != from[0]) continue;
+                // A new paragraph mark takes the format of the mark of the paragraph it splits, as in Word.
+                if (to[0] == '\r') doc.attrs[i] = new Dictionary<string, object>(doc.attrs[doc.ParagraphEnd(i) - 1]);
                 doc.text[i] = to[0];
                 found = true;
                 if (!(Replace is WdReplace r && r == WdReplace.wdReplaceAll)) break;

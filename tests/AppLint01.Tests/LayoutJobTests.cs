@@ -9,12 +9,14 @@ namespace AppLint01.Tests
     {
         static readonly string[] Document = { "【０００１】", "本発明は、\v容器に関する。", "字下げした段落。" };
 
-        /// <summary>A first-line indent of two characters on the third paragraph, shading and a comment on the second.</summary>
+        /// <summary>A first-line indent of two characters on the second and third paragraphs, shading and a comment on the second.</summary>
         static void Marked(DocumentClass document)
         {
-            Paragraph indented = document.Paragraphs.Cast<Paragraph>().Last();
-            indented.FirstLineIndent = 24;
-            indented.CharacterUnitFirstLineIndent = 2;
+            foreach (Paragraph indented in document.Paragraphs.Cast<Paragraph>().Skip(1))
+            {
+                indented.FirstLineIndent = 24;
+                indented.CharacterUnitFirstLineIndent = 2;
+            }
             Range marked = document.Range(7, 10);
             marked.Shading.BackgroundPatternColor = WdColor.wdColorLightYellow;
             document.Comments.Add(marked, "コメント");
@@ -22,7 +24,7 @@ namespace AppLint01.Tests
 
         static void AssertLaidOut(DocumentClass document, int charsLine, int linesPage, WdLineSpacing rule)
         {
-            Assert.Equal("【０００１】\r本発明は、\r容器に関する。\r　　字下げした段落。\r", document.Text);
+            Assert.Equal("【０００１】\r　　本発明は、\r　　容器に関する。\r　　字下げした段落。\r", document.Text);
             Assert.Equal((WdLayoutMode.wdLayoutModeGrid, charsLine, linesPage, 1), (document.PageSetup.LayoutMode, (int)document.PageSetup.CharsLine, (int)document.PageSetup.LinesPage, document.PageSetup.TextColumns.Count));
             foreach (Paragraph paragraph in document.Paragraphs)
             {

@@ -63,7 +63,7 @@ namespace AppLint01.Tests
         }
 
         [Fact]
-        public void An_ipv4_licence_past_its_date_is_time_over_and_one_in_date_passes_without_a_server()
+        public void An_ipv4_licence_past_its_date_is_time_over_in_status_and_exec2()
         {
             using (var auth = new nAuth("https://auth-server.example"))
             {

@@ -60,6 +60,7 @@ namespace AppLint01.Tests
             Assert.Contains("１０　本体 :主語が記載されていません。:文末に句点が記載されていません。", comments);
             Assert.Contains("１ :行頭にスペースが記載されていません。", comments);
             Assert.DoesNotContain(comments, c => c.Contains("本発明は、食品を収容する容器に関する。"));
+            Assert.DoesNotContain(comments, c => new[] { "明細書 ", "明 ", "容器 ", "容 " }.Any(c.StartsWith));
             Assert.Empty(run.Dialogs);
         }
     }

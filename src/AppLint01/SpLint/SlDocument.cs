@@ -25,7 +25,8 @@ namespace AppLint01.SpLint
         {
             foreach (SpParagraph sp in m_明細書)
             {
-                if (sp.記載 == null || sp.記載.Length == 0 || sp.チャンク.Count == 0)
+                // 見出し (【書類名】, 【発明の名称】など) は文ではない: 番号付きの段落の中だけを検査する
+                if (string.IsNullOrEmpty(sp.段落番号) || sp.記載 == null || sp.記載.Length == 0 || sp.チャンク.Count == 0)
                 {
                     continue;
                 }
