@@ -95,18 +95,20 @@ namespace Microsoft.Office.Interop.Word
     public interface Comments { int Count { get; } Comment Add(Range Range, ref object Text); Comment Add(Range Range, object Text); }
     public interface Comment { string Author { get; set; } Range Scope { get; } string Text { get; } }
     public interface Deletable { void Delete(); }
-    public interface Endnotes : IEnumerable { }
+    /// <summary>A collection with its count and 1-based items.</summary>
+    public interface WordCollection<T> : IEnumerable { int Count { get; } T this[int Index] { get; } }
+    public interface Endnotes : WordCollection<Endnote> { }
     public interface Endnote : Deletable { }
-    public interface Footnotes : IEnumerable { }
+    public interface Footnotes : WordCollection<Footnote> { }
     public interface Footnote : Deletable { }
-    public interface TablesOfContents : IEnumerable { }
+    public interface TablesOfContents : WordCollection<TableOfContents> { }
     public interface TableOfContents : Deletable { }
     public interface StoryRanges : IEnumerable { }
-    public interface Hyperlinks : IEnumerable { }
+    public interface Hyperlinks : WordCollection<Hyperlink> { }
     public interface Hyperlink : Deletable { }
-    public interface Fields : IEnumerable { }
+    public interface Fields : WordCollection<Field> { }
     public interface Field : Deletable { }
-    public interface ContentControls : IEnumerable { }
+    public interface ContentControls : WordCollection<ContentControl> { }
     public interface ContentControl { void Delete(bool DeleteContents = false); }
     public interface OMaths { int Count { get; } }
     public interface Tables { int Count { get; } }
@@ -541,6 +543,12 @@ namespace Microsoft.Office.Interop.Word
         public static readonly Empty Instance = new Empty();
         public int Count => 0;
         public IEnumerator GetEnumerator() { yield break; }
+        Endnote WordCollection<Endnote>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
+        Footnote WordCollection<Footnote>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
+        Hyperlink WordCollection<Hyperlink>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
+        TableOfContents WordCollection<TableOfContents>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
+        Field WordCollection<Field>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
+        ContentControl WordCollection<ContentControl>.this[int Index] => throw new ArgumentOutOfRangeException(nameof(Index));
     }
 
     static class CollectionExtensions

@@ -207,6 +207,7 @@ namespace AppLint01
             VersionForm versionForm = new VersionForm();
             versionForm.StartPosition = FormStartPosition.CenterScreen;
             _ = versionForm.ShowDialog();
+            versionForm.Dispose();
         }
 
         // クラウドの認証状況___________________________________________________________________________

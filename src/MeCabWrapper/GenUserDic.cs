@@ -25,9 +25,9 @@ namespace MeCabWrapper
 
         public GenUserDic()
         {
-            // Any failure is swallowed, and the properties keep whatever was assigned before it. A
-            // null csvPath then makes the Length checks in the other methods throw into their own
-            // catch blocks, so they do nothing.
+            // Any failure is swallowed and falls back to the bundled folder, as a missing
+            // dictionary file does: the empty csvPath and userdicPath make the other methods do
+            // nothing.
             try
             {
                 //自分のパスに追加
@@ -125,7 +125,9 @@ namespace MeCabWrapper
             }
             catch (Exception)
             {
-
+                applintPath = myPath;
+                csvPath = "";
+                userdicPath = "";
             }
         }
 
@@ -360,8 +362,11 @@ namespace MeCabWrapper
 
                     //標準出力とエラー出力を取得し、最後まで待つ
                     //（これが無いと、コンパイルが間に合わず　以下のExitCodeが0になってしまう　もしくは出力パイプが詰まる）
+                    // エラー出力は並行して読み、どちらのパイプも詰まらないようにする
+                    System.Threading.Tasks.Task<string> errTask = p.StandardError.ReadToEndAsync();
                     string outStr = p.StandardOutput.ReadToEnd();
-                    string errStr = p.StandardError.ReadToEnd();
+                    string errStr = errTask.Result;
+                    p.WaitForExit();
 
                     // 終了コード
                     int rtn = p.ExitCode;

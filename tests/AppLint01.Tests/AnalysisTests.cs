@@ -145,6 +145,38 @@ namespace AppLint01.Tests
             Assert.Equal("Ｙ＝ａＸ＋ｂ", string.Concat(sp.チャンク.Where(c => c.score数式 >= 10000).Select(c => c.全角表層形)));
         }
 
+        [Fact]
+        public void A_range_of_classic_numerals_past_ten_lists_the_numerals_between()
+        {
+            using (var range = new OrdinalRange("十", "十五"))
+            {
+                Assert.Equal(new[] { "十一", "十二", "十三", "十四" }, range.序数リスト);
+            }
+        }
+
+        [Fact]
+        public void Merged_chunks_keep_the_gap_between_them_and_a_tied_Lint()
+        {
+            SpParagraph sp = Paragraph("基板 本体を");
+            SpChunk body = sp.チャンク.First.Next.Value;
+            body.addPrev(sp.チャンク.First.Value);
+            Assert.Equal(("基板 本体", "基板　本体", 5), (body.表層形, body.全角表層形, body.LengthInTextElements));
+
+            body.score符号 = 5;
+            body.score数式 = 5;
+            body.add(sp.チャンク.Last.Value);
+            Assert.Equal("符号", body.品詞Lint);
+        }
+
+        [Fact]
+        public void The_brackets_around_a_reference_sign_are_cleared()
+        {
+            SpParagraph sp = Paragraph("基板（Ａ）と");
+            sp.チャンク.Single(c => c.表層形 == "Ａ").score符号 = 9000;
+            sp.ClearBracketAtRefNum();
+            Assert.All(sp.チャンク, c => Assert.Equal("", c.brackets));
+        }
+
         static List<SlSentence> Units(SpParagraph sp)
         {
             var units = new List<SlSentence> { new SlSentence(null) };

@@ -52,6 +52,14 @@ namespace AppLint01.Tests
         }
 
         [Fact]
+        public void The_direct_page_setup_turns_first_line_indents_into_spaces_too()
+        {
+            var run = Jobs.Run(Document, document => new AppLint01.SpLint.FmtDocument(document).DoPageSetupDirect(), Marked);
+            Assert.Equal("【０００１】\r　　本発明は、\v容器に関する。\r　　字下げした段落。\r", run.Document.Text);
+            Assert.All(run.Document.Paragraphs.Cast<Paragraph>(), p => Assert.Equal(0f, p.FirstLineIndent));
+        }
+
+        [Fact]
         public void Erase_removes_shading_and_comments_and_keeps_the_text()
         {
             var run = Jobs.Click(Document, "buttonErase", Marked);

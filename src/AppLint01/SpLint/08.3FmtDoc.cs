@@ -151,9 +151,10 @@ namespace AppLint01.SpLint
             try
             {
                 if (wDocument.TrackRevisions) { return; }
-                foreach (Endnote target in this.wDocument.Endnotes)
+                // Backwards, so a deletion does not shift the items still to be visited.
+                for (int i = this.wDocument.Endnotes.Count; i >= 1; i--)
                 {
-                    target.Delete();
+                    this.wDocument.Endnotes[i].Delete();
                 }
             }
             catch (Exception ex)
@@ -169,9 +170,10 @@ namespace AppLint01.SpLint
             try
             {
                 if (wDocument.TrackRevisions) { return; }
-                foreach (Footnote target in this.wDocument.Footnotes)
+                // Backwards, so a deletion does not shift the items still to be visited.
+                for (int i = this.wDocument.Footnotes.Count; i >= 1; i--)
                 {
-                    target.Delete();
+                    this.wDocument.Footnotes[i].Delete();
                 }
             }
             catch (Exception ex)
@@ -187,9 +189,10 @@ namespace AppLint01.SpLint
             try
             {
                 if (wDocument.TrackRevisions) { return; }
-                foreach (TableOfContents target in this.wDocument.TablesOfContents)
+                // Backwards, so a deletion does not shift the items still to be visited.
+                for (int i = this.wDocument.TablesOfContents.Count; i >= 1; i--)
                 {
-                    target.Delete();
+                    this.wDocument.TablesOfContents[i].Delete();
                 }
             }
             catch (Exception ex)
@@ -228,9 +231,10 @@ namespace AppLint01.SpLint
                 // boxes go too. Delete keeps each link's display text.
                 foreach (Range rng in wDocument.StoryRanges)
                 {
-                    foreach (Hyperlink target in rng.Hyperlinks)
+                    // Backwards, so a deletion does not shift the links still to be visited.
+                    for (int i = rng.Hyperlinks.Count; i >= 1; i--)
                     {
-                        target.Delete();
+                        rng.Hyperlinks[i].Delete();
                     }
                 }
             }
@@ -246,9 +250,10 @@ namespace AppLint01.SpLint
             try
             {
                 if (wDocument.TrackRevisions) { return; }
-                foreach (Field target in wDocument.Fields)
+                // Backwards, so a deletion does not shift the items still to be visited.
+                for (int i = wDocument.Fields.Count; i >= 1; i--)
                 {
-                    target.Delete();
+                    wDocument.Fields[i].Delete();
                 }
             }
             catch (Exception ex)
@@ -264,11 +269,12 @@ namespace AppLint01.SpLint
             try
             {
                 if (wDocument.TrackRevisions) { return; }
-                foreach (ContentControl target in wDocument.ContentControls)
+                // Backwards, so a deletion does not shift the items still to be visited.
+                for (int i = wDocument.ContentControls.Count; i >= 1; i--)
                 {
                     // The false argument keeps the control's contents in the document and removes
                     // only the control.
-                    target.Delete(false);
+                    wDocument.ContentControls[i].Delete(false);
                 }
             }
             catch (Exception ex)
@@ -295,12 +301,13 @@ namespace AppLint01.SpLint
                 }
                 else
                 {
-                    フォント設定(m_rangeAll.Font);
-                    行設定(m_rangeAll.ParagraphFormat);
+                    // The first-line indents are turned into spaces before 行設定 clears them.
                     foreach (Paragraph paragraph in m_rangeAll.Paragraphs)
                     {
                         インデント設定(paragraph);
                     }
+                    フォント設定(m_rangeAll.Font);
+                    行設定(m_rangeAll.ParagraphFormat);
                     return true;
                 }
             }

@@ -94,7 +94,7 @@ namespace AppLint01.SpLint
                 string s = "";
                 for (long factor = 1000; factor != 0; factor /= 10)
                 {
-                    long n = num / factor;
+                    long n = num / factor % 10;
                     if (n > 0)
                     {
                         number -= n * factor * unit;

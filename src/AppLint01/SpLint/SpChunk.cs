@@ -322,15 +322,16 @@ namespace AppLint01.SpLint
 
             先行詞状態 = 0;
 
-            // These go through the property setters after Parent is set, so each value is also
-            // written back to src. Each score setter recomputes 品詞Lint from the scores. A strict
-            // winner among the copied scores therefore overrides the 品詞Lint copied just above.
+            // The Lints go through the property setters after Parent is set, so each value is also
+            // written back to src. The first three scores go into their fields, and the last
+            // setter recomputes 品詞Lint from all four and writes it back to src: a strict winner
+            // among the copied scores overrides the 品詞Lint copied just above, and a tie keeps it.
             品詞Lint = src.品詞Lint;
             品詞Lint1 = src.品詞Lint1;
             品詞Lint2 = src.品詞Lint2;
-            score数式 = src.score数式;
-            score符号 = src.score符号;
-            score化学式 = src.score化学式;
+            _score数式 = src.score数式;
+            _score符号 = src.score符号;
+            _score化学式 = src.score化学式;
             score非符号 = src.score非符号;
         }
         private void 文字コード設定()
@@ -853,10 +854,11 @@ namespace AppLint01.SpLint
         public void addPrev(SpChunk prevChunk)
         {
             // The merged chunk starts where the earlier chunk started and takes over its padding.
+            // This chunk's own padding, the gap between the two, becomes part of the merged text.
             index = prevChunk.index;
             indexInTextElements = prevChunk.indexInTextElements;
-            表層形 = prevChunk.表層形 + 表層形;
-            全角表層形 = prevChunk.全角表層形 + 全角表層形;
+            表層形 = prevChunk.表層形 + padding + 表層形;
+            全角表層形 = prevChunk.全角表層形 + Strings.StrConv(padding, VbStrConv.Wide, 0x0411) + 全角表層形;
             if (m_kansuji != null) m_kansuji.Dispose();
             m_kansuji = new Kansuji(全角表層形);
             StringInfo sI = new StringInfo(表層形);

@@ -517,7 +517,9 @@ namespace AppLint01.SpLint {
                             case clFirst:
                                 node.Value.先行詞状態 |= clError;
                                 node.Value.先行詞状態 |= clZenki;
-                                node3.Value.先行詞状態 |= clError;
+                                if (node3 != null) {
+                                    node3.Value.先行詞状態 |= clError;
+                                }
                                 if (this.dicエラー要素表.ContainsKey(str3)) {
                                     node.Value.エラーメッセージ = "(" + this.dicエラー要素表[str3] + ")";
                                 }
@@ -530,7 +532,9 @@ namespace AppLint01.SpLint {
                             default:
                                 node.Value.先行詞状態 |= clZenki;
                                 node.Value.先行詞状態 |= clWarning;
-                                node3.Value.先行詞状態 |= clWarning;
+                                if (node3 != null) {
+                                    node3.Value.先行詞状態 |= clWarning;
+                                }
                                 break;
                             }
                             this.逆順ノード設定(node, str, node.Value.先行詞状態, "被前記");

@@ -2254,7 +2254,7 @@ namespace AppLint01.SpLint
                     if (node != null &&
                         (node.Value.isPartOfSpeech("名詞", "接尾", "地域", null, null) == true ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "形容動詞語幹", null, null) == true ||
-                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞", null, null) == true && (node.Value.typeOfStr | 1) != 0 || //  単位系
+                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞", null, null) == true && (node.Value.typeOfStr & 1) != 0 || //  単位系
                         node.Value.isPartOfSpeech("名詞", "接続詞的", null, null, null) == true ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "一般", "^接尾辞", null) == true ||
                         node.Value.isPartOfSpeech("名詞", "副詞可能", "*", "^接尾辞", null) == true ||
@@ -2895,7 +2895,7 @@ namespace AppLint01.SpLint
                     LinkedListNode<SpChunk> nextNode = node.Next;
                     while (nextNode != null)
                     {
-                        if (node.Value.score符号 == 0)
+                        if (nextNode.Value.score符号 == 0)
                         {
                             break;
                         }

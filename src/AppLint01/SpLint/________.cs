@@ -225,6 +225,10 @@ namespace AppLint01.SpLint
                 case "G1A1N2":
                 case "G1A1N3":
                 case "G1A1N4":
+                case "G1a1N1":
+                case "G1a1N2":
+                case "G1a1N3":
+                case "G1a1N4":
                 case "G1A1a1N1":
                 case "G1A1a1N2":
                 case "G1A1a1N3":
