@@ -137,8 +137,8 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 形態素解析の主処理部
         /// </summary>
-        /// <param nameCount="sw"></param>
-        /// <param nameCount="mecab"></param>
+        /// <param name="sw"></param>
+        /// <param name="mecab"></param>
         public void 形態素解析(Stopwatch[] sw, MeCabIpaDicTagger mecab) {
             if (this.m_連番エラー == true) return;
 
@@ -289,9 +289,9 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 文字列判定
         /// </summary>
-        /// <param nameCount="a_node"></param>
-        /// <param nameCount="str0"></param>
-        /// <param nameCount="a_品詞Lint"></param>
+        /// <param name="a_node"></param>
+        /// <param name="str0"></param>
+        /// <param name="a_品詞Lint"></param>
         /// <returns></returns>
         private bool 文字列判定(ref LinkedListNode<SpChunk> a_node, string str0, string a_品詞Lint = "") {
             string str = "";
@@ -322,8 +322,8 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 引用先設定処理
         /// </summary>
-        /// <param nameCount="a_node"></param>
-        /// <param nameCount="a_CitationList"></param>
+        /// <param name="a_node"></param>
+        /// <param name="a_CitationList"></param>
         /// <returns></returns>
         private bool 引用先設定(ref LinkedListNode<SpChunk> a_node, List<int> a_CitationList) {
             for (LinkedListNode<SpChunk> node = a_node; node != null; node = node.Next) {
@@ -394,7 +394,7 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 発明の名称のチェック
         /// </summary>
-        /// <param nameCount="aエラーメッセージ"></param>
+        /// <param name="aエラーメッセージ"></param>
         public void 発明の名称チェック(string aエラーメッセージ) {
             if (this.m_連番エラー == true) return;
             LinkedListNode<SpChunk> node;
@@ -556,8 +556,8 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 先行詞状態探索処理
         /// </summary>
-        /// <param nameCount="前記付き名詞"></param>
-        /// <param nameCount="node"></param>
+        /// <param name="前記付き名詞"></param>
+        /// <param name="node"></param>
         /// <returns></returns>
         public int 先行詞状態探索(string 前記付き名詞, LinkedListNode<SpChunk> node = null) {
             int iState1 = clNotExist;
@@ -626,9 +626,9 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 先行詞カウント処理
         /// </summary>
-        /// <param nameCount="node"></param>
-        /// <param nameCount="前記付き名詞"></param>
-        /// <param nameCount="iState"></param>
+        /// <param name="node"></param>
+        /// <param name="前記付き名詞"></param>
+        /// <param name="iState"></param>
         /// <returns></returns>
         private int 先行詞カウント(LinkedListNode<SpChunk> node, string 前記付き名詞, int iState) {
             LinkedListNode<SpChunk> node2 = node;
@@ -665,8 +665,8 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 逆順ノード比較処理
         /// </summary>
-        /// <param nameCount="node"></param>
-        /// <param nameCount="前記付き名詞"></param>
+        /// <param name="node"></param>
+        /// <param name="前記付き名詞"></param>
         /// <returns></returns>
         private LinkedListNode<SpChunk> 逆順ノード比較(LinkedListNode<SpChunk> node, string 前記付き名詞) {
             for (string str = node.Value.全角表層形; (str.Length <= 前記付き名詞.Length) && (前記付き名詞.IndexOf(str) >= 0); str = node.Value.全角表層形 + str) {
@@ -684,10 +684,10 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 逆順ノード設定処理
         /// </summary>
-        /// <param nameCount="node2"></param>
-        /// <param nameCount="node3"></param>
-        /// <param nameCount="iState"></param>
-        /// <param nameCount="品詞Lint"></param>
+        /// <param name="node2"></param>
+        /// <param name="node3"></param>
+        /// <param name="iState"></param>
+        /// <param name="品詞Lint"></param>
         /// <returns></returns>
         private bool 逆順ノード設定(LinkedListNode<SpChunk> node2, LinkedListNode<SpChunk> node3, int iState, string a品詞Lint = "") {
             while (node2 != null) {
@@ -705,10 +705,10 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 逆順ノード設定処理
         /// </summary>
-        /// <param nameCount="node"></param>
-        /// <param nameCount="前記付き名詞"></param>
-        /// <param nameCount="iState"></param>
-        /// <param nameCount="品詞Lint"></param>
+        /// <param name="node"></param>
+        /// <param name="前記付き名詞"></param>
+        /// <param name="iState"></param>
+        /// <param name="品詞Lint"></param>
         /// <returns></returns>
         private bool 逆順ノード設定(LinkedListNode<SpChunk> node, string 前記付き名詞, int iState, string a品詞Lint = "") {
             LinkedListNode<SpChunk> node2 = this.逆順ノード比較(node, 前記付き名詞);
@@ -758,15 +758,15 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 項目名の情報にコメントの追加
         /// </summary>
-        /// <param nameCount="msg"></param>
-        /// <param nameCount="wdColor"></param>
+        /// <param name="msg"></param>
+        /// <param name="wdColor"></param>
         public void AddComment項目(string msg, WdColor wdColor) {
             this.AddComment(this.項目領域, msg, wdColor);
         }
         /// <summary>
         /// 項目名の記載にマーキング
         /// </summary>
-        /// <param nameCount="wdColor"></param>
+        /// <param name="wdColor"></param>
         public void 記載マーキング(WdColor wdColor) {
             foreach (SpParagraph sp in this.m_paragraphList) {
                 sp.記載領域.Shading.Texture = WdTextureIndex.wdTextureNone;
@@ -778,9 +778,9 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 該当範囲にコメントの追加
         /// </summary>
-        /// <param nameCount="range"></param>
-        /// <param nameCount="msg"></param>
-        /// <param nameCount="wdColor"></param>
+        /// <param name="range"></param>
+        /// <param name="msg"></param>
+        /// <param name="wdColor"></param>
         public void AddComment(Range range, string msg, WdColor wdColor) {
             if (range != null) {
                 range.Shading.Texture = WdTextureIndex.wdTextureNone;
