@@ -347,7 +347,6 @@ namespace AppLint01.SpLint
             }
             else if (ret == DialogResult.OK)
             {
-                int result = (int)progressDialog.Result;
                 retCode = true;
             }
 
@@ -357,7 +356,6 @@ namespace AppLint01.SpLint
         private void ProgressDialog_Support_DoPageSetup(object sender, System.ComponentModel.DoWorkEventArgs e)
         {   /// このメソッドが動作する際に別のスレッドで起動される
             System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)sender;
-            int NumOfCycle = (int)e.Argument;
             int iPara = 0;
             long ms0 = DateTime.Now.Ticks;
 

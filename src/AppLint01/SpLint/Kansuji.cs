@@ -132,8 +132,6 @@ namespace AppLint01.SpLint
                 }
             }
             ans += (na + nd);
-            na = 0;
-            nd = 0;
             return ans;
         }
 

@@ -739,7 +739,7 @@ namespace AppLint01.SpLint
         public static bool IsCyrillic(char c)
         {
             //キリル文字のUnicodeは0x0400～0x04FF (1024～1279)
-            return 1024 <= (int)c && (int)c <= 1279;
+            return 1024 <= c && c <= 1279;
         }        
         /// <summary>
         /// CJK Unified Ideographs up to U+9FCF, Compatibility Ideographs and Extension A. A char is
@@ -856,15 +856,6 @@ namespace AppLint01.SpLint
         {
             Regex r = new Regex(@"^([Ａ-Ｚａ-ｚα-ωΑ-Ω]*)([０-９]*)([Ａ-Ｚａ-ｚα-ωΑ-Ω]*|)([´′″’”]|)([－]|)([０-９Ａ-Ｚａ-ｚ]*|)$", RegexOptions.Compiled);
             Match m = r.Match(m_ReferenceNumber);
-
-            string s0 = m.Groups[0].Value;
-            string s1 = m.Groups[1].Value;
-            string s2 = m.Groups[2].Value;
-            string s3 = m.Groups[3].Value;
-            string s4 = m.Groups[4].Value;
-            string s5 = m.Groups[5].Value;
-            string s6 = m.Groups[6].Value;
-            string s7 = m.Groups[7].Value;
 
             if (m.Success)
             {
