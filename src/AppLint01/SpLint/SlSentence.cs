@@ -8,16 +8,14 @@ namespace AppLint01.SpLint
 {
     /// <summary>
     /// 文章クラス
+    /// Holds one unit of text, which is a sentence, a run of whitespace or a bracketed run, and
+    /// writes the problems found as Word comments. The chunk list should be filled only through
+    /// addChunk so that Length and typeOfSnt stay in step with it.
     /// </summary>
     class SlSentence : IDisposable
     {
 
 
-        /// <summary>
-        /// Holds one unit of text, which is a sentence, a run of whitespace or a bracketed run, and
-        /// writes the problems found as Word comments. The chunk list should be filled only through
-        /// addChunk so that Length and typeOfSnt stay in step with it.
-        /// </summary>
         private bool disposedValue = false;
         /// <summary>
         /// チャンクのリストです。

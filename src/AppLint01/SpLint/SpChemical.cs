@@ -6,13 +6,11 @@ namespace AppLint01.SpLint
 {
     /// <summary>
     /// 化学式
+    /// Collects consecutive chunks into one candidate formula string and scores it. A score of
+    /// 10000 or more marks the chunks as part of a formula.
     /// </summary>
     class SpChemical : IDisposable
     {
-        /// <summary>
-        /// Collects consecutive chunks into one candidate formula string and scores it. A score of
-        /// 10000 or more marks the chunks as part of a formula.
-        /// </summary>
         private bool disposedValue = false;
 
         /// <summary>
