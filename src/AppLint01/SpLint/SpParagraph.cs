@@ -2765,7 +2765,7 @@ namespace AppLint01.SpLint
             try
             {
                 LinkedListNode<SpChunk> node範囲句 = null;
-                SpChunk varchunk深層形Item = null;
+                SpChunk next深層形Item = null;
                 LinkedListNode<SpChunk> node要素名詞 = チャンク.Last;
                 while (node要素名詞 != null && node要素名詞.Previous != null)
                 {
@@ -2783,7 +2783,7 @@ namespace AppLint01.SpLint
                             node範囲句 = node要素名詞.Previous;
                             string str助詞 = node範囲句.Value.助詞;
                             前ノード追加(node要素名詞);
-                            varchunk深層形Item = node要素名詞.Value.chunk深層形リスト[0];
+                            next深層形Item = node要素名詞.Value.chunk深層形リスト[0];
                             if (node要素名詞.Value.非要素判定() == true)
                             {
                                 node要素名詞.Value.品詞Lint設定("非要素", "", null);
@@ -2836,8 +2836,8 @@ namespace AppLint01.SpLint
                                 }
                                 for (int i = node要素名詞.Value.chunk深層形リスト.Count - 1; i >= 0; i--)
                                 {
-                                    番号句チャンク接続(node要素名詞.Value.chunk深層形リスト[i], varchunk深層形Item);
-                                    varchunk深層形Item = node要素名詞.Value.chunk深層形リスト[i];
+                                    番号句チャンク接続(node要素名詞.Value.chunk深層形リスト[i], next深層形Item);
+                                    next深層形Item = node要素名詞.Value.chunk深層形リスト[i];
                                 }
                                 node要素名詞 = node要素名詞.Previous;
                             }
@@ -3153,7 +3153,7 @@ namespace AppLint01.SpLint
                 }
                 LinkedListNode<SpChunk> retNode = null;
                 LinkedListNode<SpChunk> rangeNode = null;
-                SpChunk varChunkIdx = null;
+                SpChunk prevChunk = null;
                 LinkedListNode<SpChunk> Prev符号 = null;
 
                 while (node != null)
@@ -3178,15 +3178,15 @@ namespace AppLint01.SpLint
                                 {
                                     SpChunk retChunk  = new SpChunk(i, rangeNode.Value);
                                     符号判定(retChunk, node要素.Value);
-                                    英数チャンク接続(retChunk, varChunkIdx);
+                                    英数チャンク接続(retChunk, prevChunk);
                                     rangeNode.Value.chunk深層形リスト.Add(retChunk);
-                                    varChunkIdx = retChunk;
+                                    prevChunk = retChunk;
                                 }
                             }
                         }
                         if (retNode.Value.chunk深層形リスト.Count > 0)
                         {
-                            英数チャンク接続(retNode.Value.chunk深層形リスト[0], varChunkIdx);
+                            英数チャンク接続(retNode.Value.chunk深層形リスト[0], prevChunk);
                         }
 
                     }
@@ -3200,7 +3200,7 @@ namespace AppLint01.SpLint
                         if (retNode.Value.chunk深層形リスト.Count > 0)
                         {
                             符号判定(retNode.Value.chunk深層形リスト[0], node要素.Value);
-                            varChunkIdx = retNode.Value.chunk深層形リスト[0];
+                            prevChunk = retNode.Value.chunk深層形リスト[0];
                         }
                         rangeNode = node.Next;
                         Prev符号 = retNode;
