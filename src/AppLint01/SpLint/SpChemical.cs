@@ -231,8 +231,6 @@ namespace AppLint01.SpLint
             // Sums points per token, and many rejections return 0 at once. Example for Ｃａ（ＯＨ）２: Ｃａ
             // 7000 + （ 4000 + Ｏ 5000 + Ｈ 5000 + ） 0 + ２ after ） 4000 = 25000.
             int ret = 0;
-            int iSanddashi_Count = 0;
-            int kaiwariCount = 0;
 
             // Openers are pushed as characters and popped by their matching closer. An unmatched
             // or mismatched closer is pushed too, so anything left over makes the final score 0.
@@ -246,12 +244,10 @@ namespace AppLint01.SpLint
                 case "（":
                         szKakkoStack += strE;
                         ret += 4000;
-                        iSanddashi_Count++;
                         break;
                 case "［":
                         szKakkoStack += strE;
                         ret += 4000;
-                        kaiwariCount++;
                         break;
                 case "）":
                         if (szKakkoStack.Length == 0)
@@ -266,7 +262,6 @@ namespace AppLint01.SpLint
                         { 
                             szKakkoStack += strE;
                         }
-                        iSanddashi_Count--;
                         break;
 
                 case "］":
@@ -282,7 +277,6 @@ namespace AppLint01.SpLint
                         { 
                             szKakkoStack += strE;
                         }
-                    kaiwariCount--;
                     break;
 
                 // A standalone ２, ３ or ｎ can only follow a bracket, because digits after a letter
