@@ -411,9 +411,8 @@ namespace AppLint01.SpLint {
                 if (this.m_連番エラー == true) {
                     return;
                 }
-                string strKey;
                 int iState;
-                LinkedListNode<SpChunk> node3 = null;
+                LinkedListNode<SpChunk> node前記 = null;
 
                 foreach (int citation in this.m_CitationList) {
                     if ((1 <= citation) && (citation < this.m_請求項番号)) {
@@ -425,8 +424,6 @@ namespace AppLint01.SpLint {
                     }
                 }
 
-                Dictionary<string, int> dic;
-
                 foreach (int citation in this.m_CitationList) {
                     if ((1 <= citation) && (citation < this.m_請求項番号)) {
                         this.dic2要素表.Clear();
@@ -436,9 +433,7 @@ namespace AppLint01.SpLint {
                                 if (!this.dic2要素表.ContainsKey(kv.Key)) {
                                     this.dic2要素表.Add(kv.Key, kv.Value);
                                 } else {
-                                    dic = this.dic2要素表;
-                                    strKey = kv.Key;
-                                    dic[strKey] |= kv.Value;
+                                    this.dic2要素表[kv.Key] |= kv.Value;
                                 }
                             } else {
                                 if (!this.dic2要素表.ContainsKey(kv.Key)) {
@@ -466,7 +461,7 @@ namespace AppLint01.SpLint {
                 }
                 for (LinkedListNode<SpChunk> node = this.深層チャンク.First; node != null; node = node.Next) {
                     if (node.Value.isPartOfSpeech("記号", "読点", null, null, null) || node.Value.isPartOfSpeech("記号", "句点", null, null, null)) {
-                        node3 = null;
+                        node前記 = null;
                     }
                     switch (node.Value.品詞Lint) {
                     case "前記":
@@ -476,11 +471,11 @@ namespace AppLint01.SpLint {
                             }
                         }
                         str = string.Empty;
-                        node3 = node;
-                        node3.Value.先行詞状態 = 0;
+                        node前記 = node;
+                        node前記.Value.先行詞状態 = 0;
                         break;
                     case "要素":
-                        string str3 = node.Value.全角表層形;
+                        string str要素 = node.Value.全角表層形;
                         str = string.Empty;
                         if (node.Previous != null) {
                             if (node.Previous.Value.isPartOfSpeech("助詞", null, null, null, "の")) {
@@ -499,9 +494,9 @@ namespace AppLint01.SpLint {
                             }
                         }
                         str += node.Value.全角表層形;
-                        if (str3.Length > 0) {
-                            if (this.dic要素表.ContainsKey(str3) == false) {
-                                this.dic要素表.Add(str3, 0);
+                        if (str要素.Length > 0) {
+                            if (this.dic要素表.ContainsKey(str要素) == false) {
+                                this.dic要素表.Add(str要素, 0);
                             }
                         }
                         if (str.Length > 0) {
@@ -509,7 +504,7 @@ namespace AppLint01.SpLint {
                                 this.dic要素表.Add(str, 0);
                             }
                         }
-                        if ((node3 != null) || ((node.Value.CPrevious != null) && (node.Value.CPrevious.品詞Lint2 == "被前記"))) {
+                        if ((node前記 != null) || ((node.Value.CPrevious != null) && (node.Value.CPrevious.品詞Lint2 == "被前記"))) {
                             iState = this.先行詞状態探索(str, node) & 15;
                             node.Value.先行詞状態 = iState;
                             switch (iState & 15) {
@@ -517,11 +512,11 @@ namespace AppLint01.SpLint {
                             case clFirst:
                                 node.Value.先行詞状態 |= clError;
                                 node.Value.先行詞状態 |= clZenki;
-                                if (node3 != null) {
-                                    node3.Value.先行詞状態 |= clError;
+                                if (node前記 != null) {
+                                    node前記.Value.先行詞状態 |= clError;
                                 }
-                                if (this.dicエラー要素表.ContainsKey(str3)) {
-                                    node.Value.エラーメッセージ = "(" + this.dicエラー要素表[str3] + ")";
+                                if (this.dicエラー要素表.ContainsKey(str要素)) {
+                                    node.Value.エラーメッセージ = "(" + this.dicエラー要素表[str要素] + ")";
                                 }
                                 node.Value.エラーメッセージ += ":「" + str + "」前記されていない";
                                 break;
@@ -532,18 +527,18 @@ namespace AppLint01.SpLint {
                             default:
                                 node.Value.先行詞状態 |= clZenki;
                                 node.Value.先行詞状態 |= clWarning;
-                                if (node3 != null) {
-                                    node3.Value.先行詞状態 |= clWarning;
+                                if (node前記 != null) {
+                                    node前記.Value.先行詞状態 |= clWarning;
                                 }
                                 break;
                             }
                             this.逆順ノード設定(node, str, node.Value.先行詞状態, "被前記");
                             if ((node.Value.Parent == null) || (node.Value.Parent.全角表層形.IndexOf(node.Value.全角表層形) >= 0)) {
-                                node3 = null;
+                                node前記 = null;
                             }
                         }
                         str = string.Empty;
-                        str3 = string.Empty;
+                        str要素 = string.Empty;
                         break;
                     default:
                         break;
@@ -560,68 +555,68 @@ namespace AppLint01.SpLint {
         /// <param name="node"></param>
         /// <returns></returns>
         public int 先行詞状態探索(string 前記付き名詞, LinkedListNode<SpChunk> node = null) {
-            int iState1 = clNotExist;
-            int iState2 = clAfterSecond;     //第２クレーム以降
-            int iState3 = 0;
+            int iState = clNotExist;
+            int iStateCount = clAfterSecond;     //第２クレーム以降
+            int iStateFlags = 0;
             bool flagFound = false;
-            string str5 = string.Empty;
-            string str = string.Empty;
+            string strCitations = string.Empty;
+            string strCitation = string.Empty;
 
             // 引用先を辿る
             foreach (int citation in this.m_CitationList) {
                 if ((1 <= citation) && (citation < this.m_請求項番号)) {
-                    str = string.Empty;
+                    strCitation = string.Empty;
                     flagFound = true;
                     //次請求項の先行詞状態探索
                     SpClaim sc = this.m_sp請求項リスト.m_請求項[citation - 1];
                     if (sc.dic要素表.ContainsKey(前記付き名詞)) {
-                        iState1 = sc.dic要素表[前記付き名詞];
-                        if ((iState1 & 15) == 0) {
+                        iState = sc.dic要素表[前記付き名詞];
+                        if ((iState & 15) == 0) {
                             // 連鎖的な先行詞葉探索の追跡
-                            iState1 = sc.先行詞状態探索(前記付き名詞);
+                            iState = sc.先行詞状態探索(前記付き名詞);
                         }
                     } else {
-                        iState1 = clNotExist;
-                        sc.dic要素表.Add(前記付き名詞, iState1);
+                        iState = clNotExist;
+                        sc.dic要素表.Add(前記付き名詞, iState);
                     }
-                    if ((iState1 & 15) <= 1) {
+                    if ((iState & 15) <= clNotExist) {
                         if (sc.dicエラー要素表.ContainsKey(前記付き名詞)) {
                             if (sc.dicエラー要素表[前記付き名詞].Length > 0) {
-                                str = "(" + sc.dicエラー要素表[前記付き名詞] + ")";
+                                strCitation = "(" + sc.dicエラー要素表[前記付き名詞] + ")";
                             }
                         }
-                        str += citation;
+                        strCitation += citation;
                     }
-                    if (str.Length > 0) {
-                        if (str5.Length > 0) {
-                            str5 += ",";
+                    if (strCitation.Length > 0) {
+                        if (strCitations.Length > 0) {
+                            strCitations += ",";
                         }
-                        str5 += str;
+                        strCitations += strCitation;
                     }
-                    if (iState2 > (iState1 & 15)) {
-                        iState2 = iState1 & 15;
+                    if (iStateCount > (iState & 15)) {
+                        iStateCount = iState & 15;
                     }
-                    iState3 |= iState1 & (clMultiNZ | clZenki | clError | clWarning);
+                    iStateFlags |= iState & (clMultiNZ | clZenki | clError | clWarning);
                 }
             }
 
             if (this.dic要素表.ContainsKey(前記付き名詞)) {
                 if (flagFound) {
-                    iState1 = (iState3 | iState2);
+                    iState = (iStateFlags | iStateCount);
                 }
                 if (node == null) {
-                    iState1 = this.先行詞カウント(this.深層チャンク.Last, 前記付き名詞, iState1);
+                    iState = this.先行詞カウント(this.深層チャンク.Last, 前記付き名詞, iState);
                 } else {
-                    iState1 = this.先行詞カウント(node, 前記付き名詞, iState1);
+                    iState = this.先行詞カウント(node, 前記付き名詞, iState);
                 }
-                this.dic要素表[前記付き名詞] = iState1;
+                this.dic要素表[前記付き名詞] = iState;
             } else {
-                this.dic要素表.Add(前記付き名詞, iState1);
+                this.dic要素表.Add(前記付き名詞, iState);
             }
-            if (str5.Length > 0) {
-                this.dicエラー要素表[前記付き名詞] = str5;
+            if (strCitations.Length > 0) {
+                this.dicエラー要素表[前記付き名詞] = strCitations;
             }
-            return iState1;
+            return iState;
         }
         /// <summary>
         /// 先行詞カウント処理
@@ -631,7 +626,7 @@ namespace AppLint01.SpLint {
         /// <param name="iState"></param>
         /// <returns></returns>
         private int 先行詞カウント(LinkedListNode<SpChunk> node, string 前記付き名詞, int iState) {
-            LinkedListNode<SpChunk> node2 = node;
+            LinkedListNode<SpChunk> node起点 = node;
             while (node != null) {
                 if ((node.Value.品詞Lint判定("要素", "*", "先行詞") || node.Value.品詞Lint判定("要素", "*", "被前記")) && this.逆順ノード比較(node, 前記付き名詞) != null && node.Value.先行詞状態 != 0 || node.Previous == null) {
                     break;
@@ -655,7 +650,7 @@ namespace AppLint01.SpLint {
                         this.逆順ノード設定(node, 前記付き名詞, iState);
                     }
                 }
-                if (node == node2) {
+                if (node == node起点) {
                     break;
                 }
                 node = node.Next;
@@ -684,21 +679,21 @@ namespace AppLint01.SpLint {
         /// <summary>
         /// 逆順ノード設定処理
         /// </summary>
-        /// <param name="node2"></param>
-        /// <param name="node3"></param>
+        /// <param name="node"></param>
+        /// <param name="node先頭"></param>
         /// <param name="iState"></param>
         /// <param name="品詞Lint"></param>
         /// <returns></returns>
-        private bool 逆順ノード設定(LinkedListNode<SpChunk> node2, LinkedListNode<SpChunk> node3, int iState, string a品詞Lint = "") {
-            while (node2 != null) {
+        private bool 逆順ノード設定(LinkedListNode<SpChunk> node, LinkedListNode<SpChunk> node先頭, int iState, string a品詞Lint = "") {
+            while (node != null) {
                 if (a品詞Lint.Length > 0) {
-                    node2.Value.品詞Lint2 = a品詞Lint;
+                    node.Value.品詞Lint2 = a品詞Lint;
                 }
-                node2.Value.先行詞状態 = iState;
-                if (node2 == node3) {
+                node.Value.先行詞状態 = iState;
+                if (node == node先頭) {
                     return true;
                 }
-                node2 = node2.Previous;
+                node = node.Previous;
             }
             return false;
         }
@@ -711,9 +706,9 @@ namespace AppLint01.SpLint {
         /// <param name="品詞Lint"></param>
         /// <returns></returns>
         private bool 逆順ノード設定(LinkedListNode<SpChunk> node, string 前記付き名詞, int iState, string a品詞Lint = "") {
-            LinkedListNode<SpChunk> node2 = this.逆順ノード比較(node, 前記付き名詞);
-            if (node2 != null) {
-                this.逆順ノード設定(node, node2, iState, a品詞Lint);
+            LinkedListNode<SpChunk> node先頭 = this.逆順ノード比較(node, 前記付き名詞);
+            if (node先頭 != null) {
+                this.逆順ノード設定(node, node先頭, iState, a品詞Lint);
                 return true;
             }
             return false;
