@@ -696,9 +696,9 @@ namespace AppLint01.SpLint
                     }
                     //  現在のチャンクが名詞
                     else
-                   if (node.Value.isPartOfSpeech("名詞", null, null, null, null) == true && node.Value.typeOfStr == 4)
+                   if (node.Value.isPartOfSpeech("名詞", null, null, null, null) == true && node.Value.typeOfStr == SpChunk.tosAlphabet)
                     {
-                        if (node.Next.Value.typeOfStr == 4 && node.Next.Value.padding.Length == 0)
+                        if (node.Next.Value.typeOfStr == SpChunk.tosAlphabet && node.Next.Value.padding.Length == 0)
                         {
                             次ノード追加(node);
                             node.Value.品詞設定("記号", "アルファベット", "ラテン");
@@ -833,7 +833,7 @@ namespace AppLint01.SpLint
                         }
 
                         //  （１）文字種の条件、または（２）２文字以上の単位
-                        if (((node.Value.typeOfStr & 32) != 0 ||
+                        if (((node.Value.typeOfStr & SpChunk.tosSymbol) != 0 ||
                             node.Value.LengthInTextElements >= 2) == true)
                         {
                             for (nodeTmp = node.Previous; nodeTmp != null; nodeTmp = nodeTmp.Previous)
@@ -1225,7 +1225,7 @@ namespace AppLint01.SpLint
                     if (spReferenceNumber.判定スコア() > 0)
                     {
                         //  単体判定
-                        if (spReferenceNumber.Count == 1 && node符号.Value.typeOfStr == 4 && node符号.Value.stat == MeCabNodeStat.Nor)
+                        if (spReferenceNumber.Count == 1 && node符号.Value.typeOfStr == SpChunk.tosAlphabet && node符号.Value.stat == MeCabNodeStat.Nor)
                         {
                             if (node符号.Value.isPartOfSpeech("名詞", null, null, null, null) == true &&
                                 node符号.Value.LengthInTextElements >= 3 ||
@@ -2134,7 +2134,7 @@ namespace AppLint01.SpLint
                             if (node.Value.isPartOfSpeech("名詞", "接尾", "特殊") == true &&
                                     node.Previous != null &&
                                 node.Previous.Value.isPartOfSpeech("形容詞", "自立") == true &&
-                                node.Previous.Value.typeOfStr == 1)
+                                node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                             {
                                 前ノード追加(node);
                                 node.Value.品詞設定("名詞", "一般");
@@ -2254,7 +2254,7 @@ namespace AppLint01.SpLint
                     if (node != null &&
                         (node.Value.isPartOfSpeech("名詞", "接尾", "地域", null, null) == true ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "形容動詞語幹", null, null) == true ||
-                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞", null, null) == true && (node.Value.typeOfStr & 1) != 0 || //  単位系
+                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞", null, null) == true && (node.Value.typeOfStr & SpChunk.tosKanji) != 0 || //  単位系
                         node.Value.isPartOfSpeech("名詞", "接続詞的", null, null, null) == true ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "一般", "^接尾辞", null) == true ||
                         node.Value.isPartOfSpeech("名詞", "副詞可能", "*", "^接尾辞", null) == true ||
@@ -2343,7 +2343,7 @@ namespace AppLint01.SpLint
                                     continue;
                                 }
                                 if (node.Previous.Value.isPartOfSpeech("名詞", "副詞可能", "*", "^接尾辞", null) == true &&
-                                    node.Previous.Value.typeOfStr == 1)
+                                    node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                                 {
                                     前ノード追加(node);
                                     continue;
@@ -2355,7 +2355,7 @@ namespace AppLint01.SpLint
                                 }
                                 if (node.Previous.Value.isPartOfSpeech("形容詞", null, null, null, null) == true &&
                                     node.Previous.Value.活用型 == "ガル接続" &&
-                                    node.Previous.Value.typeOfStr == 1)
+                                    node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                                 {
                                     前ノード追加(node);
                                     continue;
@@ -2364,7 +2364,7 @@ namespace AppLint01.SpLint
                                 {
                                     if (node.Previous.Value.活用型 == "連用形" || node.Previous.Value.活用型 == "体言接続特殊２")
                                     {
-                                        if ((node.Previous.Value.typeOfStr & 1) != 0 &&
+                                        if ((node.Previous.Value.typeOfStr & SpChunk.tosKanji) != 0 &&
                                             (node.Previous.Value.LengthInTextElements >= 4 || node.Previous.Value.LengthInTextElements >= node.Value.LengthInTextElements))
                                         {
                                             前ノード追加(node);
@@ -2475,7 +2475,7 @@ namespace AppLint01.SpLint
                         {
                             if (node.Previous != null &&
                                 node.Previous.Value.isPartOfSpeech("名詞", "非自立", "副詞可能", null, null) == true &&
-                                node.Previous.Value.typeOfStr == 1)
+                                node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                             {
                                 前ノード追加(node);
                                 continue;
@@ -3691,7 +3691,7 @@ namespace AppLint01.SpLint
                             sw[19].Start();
                             Range range = chunk.SetText2Rng();
                             sw[19].Stop();
-                            if ((chunk.先行詞状態 & 256) != 0)
+                            if ((chunk.先行詞状態 & SpClaim.clWarning) != 0)
                             {
                                 range.Shading.BackgroundPatternColor = WdColor.wdColorGray10;
                             }
@@ -3711,7 +3711,7 @@ namespace AppLint01.SpLint
                             sw[19].Start();
                             Range range = chunk.SetText2Rng();
                             sw[19].Stop();
-                            if ((chunk.先行詞状態 & 128) != 0)
+                            if ((chunk.先行詞状態 & SpClaim.clError) != 0)
                             {
                                 range.Shading.BackgroundPatternColor = (WdColor)0x00E2C5E6;
                             }
