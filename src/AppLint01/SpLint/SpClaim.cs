@@ -157,7 +157,7 @@ namespace AppLint01.SpLint {
                     this.m_発明の名称 = 発明の名称;
                 }
                 //発明の名称のチェック
-                sp.プリアンプル評価(this.m_発明の名称);
+                sp.プリアンブル評価(this.m_発明の名称);
             }
         }
 
