@@ -364,8 +364,7 @@ namespace AppLint01.SpLint
                 // null.
                 object oStart = rng.Characters[indexInTextElements+1].Start;
                 object oEnd = rng.Characters[indexInTextElements+(LengthInTextElements)].End;
-                var current2Rng = wDocument.Range(ref oStart, ref oEnd);
-                return current2Rng;
+                return wDocument.Range(ref oStart, ref oEnd);
             }
             catch (Exception) {
                 return null;
