@@ -455,7 +455,6 @@ namespace AppLint01.SpLint
                 }
 
                 int idx = 0;
-                int ret = 0;
                 foreach (MeCabIpaDicNode node in mecab.Parse(記載))
                 {
                     //  記載の最後の文字を表示すると、終了「'\0' (char)」が表示される
@@ -476,8 +475,7 @@ namespace AppLint01.SpLint
                     }
                     else
                     {
-                        ret = チャンクリスト設定(node, 記載);
-                        idx = ret;
+                        idx = チャンクリスト設定(node, 記載);
                     }
                 }
                 dbgChunk00 = debugOut2(チャンク);
